@@ -207,9 +207,8 @@ public class GameManager : MonoBehaviour
 
         finaltimetext.text = Mathf.RoundToInt(timer).ToString() + " s";
 
-        // The record is stored rounded, so times that round to the saved value can still show as
-        // new.
-        if(timer > _SC.MySaveDataInUnity.highscore)
+        // The record is stored rounded, so the rounded time is compared with it.
+        if(Mathf.RoundToInt(timer) > _SC.MySaveDataInUnity.highscore)
         {
             YourTimeText.text = "NEW HIGHSCORE:";
             _SC.MySaveDataInUnity.highscore = Mathf.RoundToInt(timer);

@@ -113,7 +113,7 @@ public class ItemSlotController : MonoBehaviour
         AbilityNotificationImage.color = new Color(1, 1, 1, 0.0f);
         RampageSprite.SetActive(false);
 
-        abilityText.text = "tap to use abiliies";
+        abilityText.text = "tap to use abilities";
     }
 
     // DURATION CALCULATIONS
@@ -133,9 +133,8 @@ public class ItemSlotController : MonoBehaviour
     // starts at 35
     private float levelToCooldownConverter(int level)
     {
-        // level / 2 is integer division, so the cooldown drops one second per two levels. Level 3
-        // gives 35 - 1 = 34.
-        return timeItemCooldown - level / 2;
+        // Each level takes half a second off. Level 3 gives 35 - 1.5 = 33.5.
+        return timeItemCooldown - level / 2f;
     }
 
     // starts at 60

@@ -43,6 +43,7 @@ public class Movement : MonoBehaviour
         minimumNeededDistance = longestScreenSideResolution * MinimumMoveDistanceThreshold;
 
         StartCoroutine(AllowMovement());
+        StartCoroutine(PlayFootSteps());
     }
 
 

@@ -58,14 +58,14 @@ public class Spawning : MonoBehaviour
         {
             yield return null;
         }
-        yield return new WaitForSeconds(60);
+        yield return new WaitForSeconds(90);
         while(_GM.isAlive)
         {
-            // The same Key object is reused and moved each minute, so only one key exists at a
-            // time.
+            // The same Key object is reused and moved every two minutes, so only one key exists at
+            // a time.
             Key.transform.position = spawnpoints[Random.Range(0,spawnpoints.Length)].position;
             Key.SetActive(true);
-            yield return new WaitForSeconds(60);
+            yield return new WaitForSeconds(120);
         }
     }
 }
