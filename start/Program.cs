@@ -16,7 +16,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
-    public const string Help = "commands: key | axis H V | swipe X1 Y1 X2 Y2 | tap X Y | wait S | press NAME | slide N V | release N | quit";
+    const string Help = "commands: key | axis H V | swipe X1 Y1 X2 Y2 | tap X Y | wait S | press NAME | slide N V | release N | quit";
 
     static bool isMobile = true;
     static readonly Dictionary<string, (Selectable button, Action click)> buttons = new Dictionary<string, (Selectable, Action)>();
@@ -105,7 +105,7 @@ public static class Program
         return Show();
     }
 
-    public static void Frames(int count)
+    static void Frames(int count)
     {
         for (int i = 0; i < count; i++)
         {
@@ -131,7 +131,7 @@ public static class Program
     /// The screen as text: the scene, the labels with text, the visible images, the player and
     /// the enemies, and the sounds played since it was last shown.
     /// </summary>
-    public static string Show()
+    static string Show()
     {
         var screen = new StringBuilder($"scene {SceneManager.GetActiveScene().buildIndex}\n");
         foreach (var go in PlayerLoop.sceneObjects.Where(o => o.activeInHierarchy))

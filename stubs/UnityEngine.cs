@@ -171,11 +171,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
 
-        public string tag
-        {
-            get => gameObject.tag;
-            set => gameObject.tag = value;
-        }
+        public string tag => gameObject.tag;
 
         public T GetComponent<T>()
         {
@@ -246,11 +242,6 @@ namespace UnityEngine
         }
 
         public int childCount => children.Count;
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
 
         public Vector3 position
         {
@@ -470,7 +461,7 @@ namespace UnityEngine
         /// <summary>
         /// Calls a message method, public or private, on each behaviour of an active object.
         /// </summary>
-        public static void Send(GameObject go, string message, object argument = null)
+        internal static void Send(GameObject go, string message, object argument = null)
         {
             foreach (var b in go.components.OfType<MonoBehaviour>().ToList())
             {
@@ -866,8 +857,9 @@ namespace UnityEngine
             random = new System.Random(seed);
         }
 
+        // The int form leaves out max; the float form can give both ends.
         public static int Range(int min, int max) => random.Next(min, max);
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + random.Next(1 << 24) / (float)((1 << 24) - 1) * (max - min);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

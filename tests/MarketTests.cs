@@ -17,7 +17,7 @@ public class MarketTests : GameTest
 
     static MarketItem Tile(int number)
     {
-        return Find<ContentSizer>().transform.GetChild(number - 1).GetComponent<MarketItem>();
+        return PlayerLoop.sceneObjects.Select(o => o.GetComponent<MarketItem>()).Where(m => m != null).ElementAt(number - 1);
     }
 
     [Fact]
