@@ -378,7 +378,8 @@ namespace UnityEngine
             }
             foreach (var b in Behaviours().Where(b => !b.started))
             {
-                b.started = true;
+                // One that an earlier Start deactivated starts when it is active again.
+                b.started = b.gameObject.activeInHierarchy;
                 Call(b, "Start");
             }
             Physics.Simulate(FrameTime);
