@@ -515,9 +515,7 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
         Ended,
-        Canceled,
     }
 
     public struct Touch
