@@ -29,9 +29,6 @@ public class Agentscript : MonoBehaviour
 
     void Start()
     {
-        // Clears the shared stun flag, which would otherwise keep its value from the previous
-        // scene.
-        isStunned = false;
         agent = GetComponent<NavMeshAgent>();
         anim = GetComponentInChildren<Animator>();
         stunAnim = stun.GetComponent<Animator>();

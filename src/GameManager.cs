@@ -246,6 +246,14 @@ public class GameManager : MonoBehaviour
         coinAnim.SetTrigger("AddCoin");
         coinValue += 1;
         coinText.text = coinValue.ToString() + " COINS";
+        // A reward still paying out after the run's coins were saved goes into the save itself.
+        if (DeathScreen.activeSelf == true)
+        {
+            _SC.MySaveDataInUnity.currentCoins += 1;
+            _SC.MySaveDataInUnity.earnedCoins += 1;
+            _SC.Save();
+            TotalCoinText.text = _SC.MySaveDataInUnity.currentCoins.ToString();
+        }
     }
 
     public void AddKey()

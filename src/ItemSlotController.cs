@@ -108,6 +108,8 @@ public class ItemSlotController : MonoBehaviour
         // scene loads.
         Physics.IgnoreLayerCollision(10, 14, false);
         Physics.IgnoreLayerCollision(11, 14, false);
+        // So is a stun still set when the scene loads.
+        Agentscript.isStunned = false;
         GhostImage.GetComponent<Animator>().SetBool("isReady", false);
         RageModeAnim.SetBool("isReady", false);
         AbilityNotificationImage.color = new Color(1, 1, 1, 0.0f);

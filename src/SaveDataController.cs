@@ -24,7 +24,7 @@ public class SaveDataController : MonoBehaviour
         if(File.Exists(Application.persistentDataPath + "/mole.man"))
         {
             BinaryFormatter binary = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/mole.man", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/mole.man", FileMode.Open);
 
             MySaveDataInUnity = (SaveData)binary.Deserialize(file);
 

@@ -33,7 +33,7 @@ public class Spawning : MonoBehaviour
         yield return new WaitForSeconds(TimeToWaitBetweenSpawns);
         while(_GM.isAlive)
         {
-            while(canSpawn)
+            while(canSpawn && _GM.isAlive)
             {
                 // Counts every spawn but nothing here decrements it; it starts at 1, so after
                 // three spawns it reads 4.

@@ -74,6 +74,7 @@ public class LevelTests : GameTest
         Assert.Equal(way.z, first.anim.GetFloat("DirY"), 2);
         Assert.True(Enemies()[1].MoleSprite.sortingOrder > first.MoleSprite.sortingOrder);
         Assert.Contains("YourTimeText", Die());
+        Assert.Contains("enemies 2\n", Run("wait 4"));
         Assert.False(Part("Player").activeSelf);
     }
 
@@ -181,11 +182,13 @@ public class LevelTests : GameTest
     public void SurvivingThirtySecondsEarnsFiveCoinsWithThePanel()
     {
         Launch();
-        string screen = Run("key", "axis 1 1", "wait 31.6");
+        // Back into the enemies, to die while the reward still pays out.
+        string screen = Run("key", "axis 1 1", "wait 24.2", "axis -1 -1", "wait 6.6");
         Assert.Contains("AchievementText: +5", screen);
         Assert.Contains("AchievementInfo: SURVIVED / 30 SECONDS", screen);
         Assert.Contains("coinText: 5 COINS", screen);
         Assert.DoesNotContain("AchievementText", Run("wait 2"));
+        Assert.Equal(5, Saved().currentCoins);
     }
 
     [Fact]

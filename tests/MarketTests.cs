@@ -99,7 +99,6 @@ public class MarketTests : GameTest
     [Fact]
     public void TheMysteryChestGivesCoinsOrABonusLevel()
     {
-        UnityEngine.Random.InitState(2);
         Market(s => s.currentKeys = 40);
         var gains = new HashSet<int>();
         for (int keys = 40; keys > 0 && SceneManager.GetActiveScene().buildIndex == 4; keys--)
