@@ -108,7 +108,7 @@ public class ItemSlotController : MonoBehaviour
         // scene loads.
         Physics.IgnoreLayerCollision(10, 14, false);
         Physics.IgnoreLayerCollision(11, 14, false);
-        // So is a stun still set when the scene loads.
+        // Clears a stun still set from the previous scene.
         Agentscript.isStunned = false;
         GhostImage.GetComponent<Animator>().SetBool("isReady", false);
         RageModeAnim.SetBool("isReady", false);
