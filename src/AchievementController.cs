@@ -40,11 +40,11 @@ public class AchievementController : MonoBehaviour
         // coins.
         for(int i = 0; i < 10; i++)
         {
-            TextAchievements txtacheivement = new TextAchievements();
-            txtacheivement.time = 30 * (i + 1);
-            txtacheivement.isDone = false;
-            txtacheivement.coinreward = 5 * (i + 1);
-            txtAList.Add(txtacheivement);
+            TextAchievements txtAchievement = new TextAchievements();
+            txtAchievement.time = 30 * (i + 1);
+            txtAchievement.isDone = false;
+            txtAchievement.coinreward = 5 * (i + 1);
+            txtAList.Add(txtAchievement);
             
         }
         StartCoroutine(TimeAchievements());

@@ -56,9 +56,9 @@ public class GameManager : MonoBehaviour
             _SC.MySaveDataInUnity.earnedKeys = 0;
             _SC.MySaveDataInUnity.highscore = 0;
             _SC.MySaveDataInUnity.LevelsUnlocked = 0;
-            // The upgrade arrays are sized by itemUpgardesAvailable, which is 20.
-            _SC.MySaveDataInUnity.itemDurationLevelStatus= new int[itemUpgardesAvailable];
-            _SC.MySaveDataInUnity.itemCooldownLevelStatus = new int[itemUpgardesAvailable];
+            // The upgrade arrays are sized by itemUpgradesAvailable, which is 20.
+            _SC.MySaveDataInUnity.itemDurationLevelStatus= new int[itemUpgradesAvailable];
+            _SC.MySaveDataInUnity.itemCooldownLevelStatus = new int[itemUpgradesAvailable];
             for (int i = 0; i < _SC.MySaveDataInUnity.itemDurationLevelStatus.Length; i++)
             {
                 _SC.MySaveDataInUnity.itemDurationLevelStatus[i] = 0;
@@ -302,7 +302,7 @@ public class GameManager : MonoBehaviour
     }
 
 
-    int itemUpgardesAvailable = 20;
+    int itemUpgradesAvailable = 20;
 
     IEnumerator FinalCoinCounter()
     {
