@@ -110,7 +110,7 @@ public class Agentscript : MonoBehaviour
             // Retargets the player every frame; the forward direction drives the 2D blend
             // parameters.
             agent.SetDestination(player.thisTransform.position);
-            Vector3 forwardVector = (transform.rotation * Vector3.forward);
+            Vector3 forwardVector = transform.rotation * Vector3.forward;
             anim.SetFloat("DirX", forwardVector.x);
             anim.SetFloat("DirY", forwardVector.z);
             yield return null;       

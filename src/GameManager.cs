@@ -339,7 +339,7 @@ public class GameManager : MonoBehaviour
         _SC.Save();
         TotalCoinText.text = _SC.MySaveDataInUnity.currentCoins.ToString();
         DScoinText.color = new Color(223 / 255f, 208 / 255f, 0f, 1f);
-        int reward = (coinValue * 2);
+        int reward = coinValue * 2;
 
         // Counts the display from coinValue+1 up to double; coinValue itself is changed and ends
         // at reward+1.

@@ -141,7 +141,7 @@ public class MarketItem : MonoBehaviour
         Background.sprite = CanBuyBackground;
         ItemImage.sprite = itemInfo.ItemImage;
         // Channels divided by 255 give 0..1 color values.
-        base.GetComponentInChildren<SliderScript>().fill.color = new Color(68.0f / 255.0f, 221.0f /255.0f, 221.0f/ 255.0f, 1);
+        GetComponentInChildren<SliderScript>().fill.color = new Color(68.0f / 255.0f, 221.0f /255.0f, 221.0f/ 255.0f, 1);
         slider.interactable = true;
     }
 
@@ -149,7 +149,7 @@ public class MarketItem : MonoBehaviour
     {
         Background.sprite = CanNotBuyBackground;
         ItemImage.sprite = itemInfo.DisabledItemImage;
-        base.GetComponentInChildren<SliderScript>().fill.color = new Color(157.0f / 255.0f, 157.0f / 255.0f, 157.0f / 255.0f, 1);
+        GetComponentInChildren<SliderScript>().fill.color = new Color(157.0f / 255.0f, 157.0f / 255.0f, 157.0f / 255.0f, 1);
         slider.interactable = false;
     }
 

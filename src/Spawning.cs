@@ -38,7 +38,7 @@ public class Spawning : MonoBehaviour
                 // Counts every spawn but nothing here decrements it; it starts at 1, so after
                 // three spawns it reads 4.
                 EnemiesAlive++;
-                var EnemyInstance = (GameObject)Instantiate(EnemyToSpawn, spawnpoints[Random.Range(0,spawnpoints.Length)].position, transform.rotation);
+                var EnemyInstance = Instantiate(EnemyToSpawn, spawnpoints[Random.Range(0,spawnpoints.Length)].position, transform.rotation);
                 EnemyInstance.name = "Enemy";
                 yield return new WaitForSeconds(TimeToWaitBetweenSpawns);
             }
