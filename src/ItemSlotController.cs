@@ -233,8 +233,7 @@ public class ItemSlotController : MonoBehaviour
     private void Speed()
     {
         // play audio
-        AudioClip audio = _Audio.GetSpeedAudio();
-        _Audio.PlayAudio(audio);
+        _Audio.PlayAudio(_Audio.GetSpeedAudio());
 
         // activate item speed effect
         Movement m = FindObjectOfType<Movement>();
@@ -342,8 +341,7 @@ public class ItemSlotController : MonoBehaviour
     private void Stun()
     {
         // play audio
-        AudioClip audio = _Audio.GetFlashBangAudio();
-        _Audio.PlayAudio(audio);
+        _Audio.PlayAudio(_Audio.GetFlashBangAudio());
         StartCoroutine(StunTimer());
         Agentscript.isStunned = true;
     }
@@ -351,8 +349,7 @@ public class ItemSlotController : MonoBehaviour
     private void NightVision()
     {
         // play audio
-        AudioClip audio = _Audio.GetNightVisionAudio();
-        _Audio.PlayAudio(audio);
+        _Audio.PlayAudio(_Audio.GetNightVisionAudio());
 
         StartCoroutine(NightVisionTimer());
     }

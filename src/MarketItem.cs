@@ -263,8 +263,7 @@ public class MarketItem : MonoBehaviour
                 {
                     case Item.ItemType.Chest:
                         // The integer Random.Range excludes its max, so this yields 1..100.
-                        int MysteryChestRandomValue = Random.Range(1, 101);
-                        ChestReward(MysteryChestRandomValue);
+                        ChestReward(Random.Range(1, 101));
                         break;
                     case Item.ItemType.Level:
                         if (_SC.MySaveDataInUnity.LevelsUnlocked < LevelsAvailable - 1)
