@@ -279,8 +279,8 @@ public class GameManager : MonoBehaviour
             _SC.MySaveDataInUnity.earnedKeys = 0;
             _SC.MySaveDataInUnity.highscore = 0;
             _SC.MySaveDataInUnity.LevelsUnlocked = 0;
-            _SC.MySaveDataInUnity.itemDurationLevelStatus = new int[20];
-            _SC.MySaveDataInUnity.itemCooldownLevelStatus = new int[20];
+            _SC.MySaveDataInUnity.itemDurationLevelStatus = new int[itemUpgradesAvailable];
+            _SC.MySaveDataInUnity.itemCooldownLevelStatus = new int[itemUpgradesAvailable];
             for (int i = 0; i < _SC.MySaveDataInUnity.itemDurationLevelStatus.Length; i++)
             {
                 _SC.MySaveDataInUnity.itemDurationLevelStatus[i] = 0;

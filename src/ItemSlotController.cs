@@ -173,7 +173,7 @@ public class ItemSlotController : MonoBehaviour
     IEnumerator Ability1Counter()
     {
         // 60 seconds cooldown
-        while (_GM.timer < 60f * ability1Multiplier)
+        while (_GM.timer < timeAbilityCooldown * ability1Multiplier)
         {
             yield return null;
         }
@@ -199,7 +199,7 @@ public class ItemSlotController : MonoBehaviour
     IEnumerator Ability2Counter()
     {
         // 120 seconds (2 minutes) cooldown
-        while (_GM.timer < 60f * ability2Multiplier)
+        while (_GM.timer < timeAbilityCooldown * ability2Multiplier)
         {
             yield return null;
         }
